@@ -10,7 +10,6 @@ namespace Resolution_Editor
         public static void Message(string Text, params object[] args)
         {
             MessageBox.Show(string.Format(Text, args), "Resolution Editor", MessageBoxButton.OK, MessageBoxImage.Information);
-            return;
         }
     }
 }
