@@ -148,7 +148,7 @@ namespace Resolution_Editor
                 App.Message("This File Cannot Be Read!");
                 if (IsArgumentStartup)
                 {
-                    Environment.Exit(0x000);
+                    Environment.Exit(0);
                 }
                 else
                 {
